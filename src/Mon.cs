@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class Mon : MonoBehaviour {
+
+	public Color startColor;
+	public float life = 100f;
+	public string asdasdsa = "placeholder";
+
+	private void Awake () {
+		// Awake overwrites the serialized life, so it starts at 200 at runtime.
+		life = 200f;
+	}
+
+	public void SetText (string text) {
+		asdasdsa = text;
+	}
+
+	private void Update () {
+	}
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using ElsaRex.Ads;
+
+public class OverlayPowerUp : OverlayBox {
+
+    [Range(1,10)]
+	static int _interval = 5;
+
+	public override void Awake()
+    {
+		base.Awake();        
+	}
+
+	/// <summary>
+	/// True only once tries exceed _interval - 1. With 5, try 4 starts caching the rewarded ad and
+	/// returns false; try 5 onward returns true.
+	/// </summary>
+	public static bool ShouldShow(){
+		int _tries = CharacterBehaviour.GetTries();
+		Debug.Log("tries : "+ _tries);
+		Debug.Log("_interval : "+ _interval);
+		if(_tries == (_interval -1)){
+			Ads.GetSystem().cacheRewarded();
+		}
+		if(_tries <= (_interval -1)){
+			return false;
+		}else{
+			return true;
+		}
+	}
+
+    /// <summary>
+    /// Ads keeps one static AdSystem, so handlers must be removed or it would call into a destroyed
+    /// overlay.
+    /// </summary>
+    public override void OnDestroy()
+    {
+        Ads.GetSystem().onCompleted -= onAdComplete;
+        Ads.GetSystem().onSkipped -= onAdFailed;
+        Ads.GetSystem().onFailed -= onAdFailed;
+
+        base.OnDestroy();
+    }
+
+    public void Use()
+    {
+        // Skipped and failed both close without a reward; only a completed ad grants the power-up.
+        Ads.GetSystem().onCompleted += onAdComplete;
+        Ads.GetSystem().onSkipped += onAdFailed;
+        Ads.GetSystem().onFailed += onAdFailed;
+
+        Ads.GetSystem().showRewarded();
+    }     
+
+    public void DontUse()
+    {
+        base.close();
+    }
+
+    private void onAdComplete(AdSystem.Type adType, AdSystem.Response result)
+    {
+        // The immortal power-up is granted only on a completed ad.
+        PowerUpsManager.script.activatePowerUp(PowerUpsManager.script.immortal);
+        close();
+    }
+
+    private void onAdFailed(AdSystem.Type adType, AdSystem.Response result)
+    {
+        DontUse();
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ScreenRecordMode : MonoBehaviour {
+
+	private static bool _isOn = false;
+
+	/// <summary>
+	/// Callers hide the HUD when this returns true.
+	/// </summary>
+	public static bool IsOne () {
+		return _isOn;
+	}
+
+}
