@@ -9,10 +9,11 @@ public class ObjectiveCollection : ScriptableObject {
 
 	public void addDTO (ObjectiveDTO dto) { 
 		list.Add(dto);
+		_idToItem = null;
 	}
 
 	/// <summary>
-	/// The map is built on the first call. DTOs added later through addDTO are not in it.
+	/// The map is built on the first call and again after addDTO adds a DTO.
 	/// </summary>
 	public ObjectiveDTO getItemById (string sceneName, string id) {
 		if ( _idToItem == null ) {

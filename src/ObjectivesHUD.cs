@@ -52,6 +52,7 @@ public class ObjectivesHUD : MonoBehaviour {
 			inGameObjective.SetObjective(item);
 			// Passing false keeps the prefab's layout relative to the panel.
 			inGameObjective.GetComponent<RectTransform>().SetParent(_objectivesPanel, false);
+			_currentObjectiveVisuals.Add(inGameObjective);
 			everythingIsCompleted = false;
 		}
 		// This is also true when there are no objectives at all.

@@ -15,7 +15,7 @@ public class OverlayChangeLightningsForAd : OverlayAlert {
 	}
 
 	public override void OnDestroy () {
-		base.Awake();
+		base.OnDestroy();
 		Ads.GetSystem().onCompleted -= onAdComplete;
 		Ads.GetSystem().onSkipped -= onAdFailed;
 		Ads.GetSystem().onFailed -= onAdFailed;

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -9,10 +10,12 @@ public class UIClickAnimation : ClickAnimation, IPointerUpHandler {
     doPunchScaleAnimation();
   }
 
+  private IEnumerator _punch;
+
   public override void doPunchScaleAnimation() {
-    // A new enumerator is passed to StopCoroutine here, which does not match the running
-    // coroutine, so an earlier punch can still be running.
-    StopCoroutine(PunchScale());
-    StartCoroutine(PunchScale());
+    // The running punch's own enumerator is stopped, so a new punch replaces an earlier one.
+    if (_punch != null) StopCoroutine(_punch);
+    _punch = PunchScale();
+    StartCoroutine(_punch);
   }
 }

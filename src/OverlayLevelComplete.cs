@@ -1,0 +1,5 @@
+/// <summary>
+/// Shown when the player finishes a level.
+/// </summary>
+public class OverlayLevelComplete : OverlayLevel {
+}
