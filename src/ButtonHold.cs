@@ -37,7 +37,8 @@ public class ButtonHold : MonoBehaviour, IPointerDownHandler, IPointerUpHandler 
 	private IEnumerator Hold () {
 		mouseDown.Invoke();
 		int shown = 0;
-		for ( float t = 0; t < holdTime; t += Time.deltaTime ) {
+		// The slack absorbs the rounding of the summed frame times, so a hold of exactly holdTime counts
+		for ( float t = 0; holdTime - t > 0.001f; t += Time.deltaTime ) {
 			int left = Mathf.CeilToInt(holdTime - t);
 			if ( left != shown ) {
 				shown = left;
