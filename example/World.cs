@@ -86,7 +86,7 @@ public static class World {
 
 	/// A button wired in the editor's way: the listener's target is a component, so copies call their own.
 	static Button Btn (GameObject parent, string name, UnityAction action = null) {
-		Button button = Node(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>();
+		Button button = Node(name, parent, typeof(Image), typeof(SnailButton)).GetComponent<Button>();
 		Label(button.gameObject, "Text", name);
 		if ( action != null ) button.onClick.AddListener(action);
 		return button;

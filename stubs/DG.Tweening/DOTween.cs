@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 namespace DG.Tweening {
-	public enum Ease { Linear, InQuad, OutQuad, InBack, OutBack }
+	public enum Ease { Linear, OutQuad, InBack, OutBack }
 
 	public enum RotateMode { Fast, LocalAxisAdd }
 
@@ -23,7 +23,6 @@ namespace DG.Tweening {
 			float s = overshoot;
 			switch (ease) {
 				case Ease.Linear: return t;
-				case Ease.InQuad: return t * t;
 				case Ease.InBack: return t * t * ((s + 1) * t - s);
 				case Ease.OutBack: t -= 1; return t * t * ((s + 1) * t + s) + 1;
 				default: return t * (2 - t);

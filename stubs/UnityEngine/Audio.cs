@@ -7,9 +7,6 @@ namespace UnityEngine {
 	public class AudioClip : Object {}
 
 	public class AudioSource : Behaviour {
-		public AudioClip clip;
-
-		public void Play() { PlayOneShot(clip); }
 		public void PlayOneShot(AudioClip clip) { Debug.Log("Sound " + clip.name); }
 	}
 }

@@ -12,15 +12,11 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { _d[key] = value; }
 		public static void SetFloat(string key, float value) { _d[key] = value; }
 		public static void SetString(string key, string value) { _d[key] = value; }
-		public static bool HasKey(string key) { return _d.ContainsKey(key); }
-		public static void DeleteKey(string key) { _d.Remove(key); }
 		public static void DeleteAll() { _d.Clear(); }
-		public static void Save() {}
 	}
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 	}
@@ -33,14 +29,6 @@ namespace UnityEngine {
 	public sealed class RangeAttribute : Attribute {
 		public readonly float min, max;
 		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-	}
-
-	public sealed class HeaderAttribute : Attribute {
-		public HeaderAttribute(string header) {}
-	}
-
-	public sealed class TooltipAttribute : Attribute {
-		public TooltipAttribute(string tooltip) {}
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -246,7 +246,6 @@ namespace UnityEngine {
 		public static float deltaTime { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
 		/// Game time too: the frames are simulated.
-		public static float realtimeSinceStartup => time;
 	}
 
 	public static class Input {

@@ -10,7 +10,6 @@ namespace UnityEngine {
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero => new Vector2(0, 0);
-		public static Vector2 one => new Vector2(1, 1);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
@@ -36,8 +35,6 @@ namespace UnityEngine {
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 right => new Vector3(1, 0, 0);
-		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 forward => new Vector3(0, 0, 1);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
@@ -51,7 +48,6 @@ namespace UnityEngine {
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
@@ -61,7 +57,6 @@ namespace UnityEngine {
 		public Vector3 eulerAngles;
 
 		public static Quaternion identity => new Quaternion();
-		public static Quaternion Euler(float x, float y, float z) { return new Quaternion { eulerAngles = new Vector3(x, y, z) }; }
 	}
 
 	[Serializable]
@@ -71,7 +66,6 @@ namespace UnityEngine {
 		public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
 		public static Color clear => new Color(0, 0, 0, 0);
 
 		public static Color Lerp(Color x, Color y, float t) {
@@ -83,24 +77,18 @@ namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
-		public const float Rad2Deg = 180f / PI;
 
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1e-44f); }
 	}
 
 	public static class Random {
@@ -109,8 +97,6 @@ namespace UnityEngine {
 		public static float value => (float)_r.NextDouble();
 		public static void InitState(int seed) { _r = new System.Random(seed); }
 		public static float Range(float min, float max) { return min + value * (max - min); }
-		/// max is exclusive.
-		public static int Range(int min, int max) { return max > min ? _r.Next(min, max) : min; }
 	}
 
 	public struct Keyframe {
@@ -139,10 +125,6 @@ namespace UnityEngine {
 
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
 			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			return Linear(timeStart, valueStart, timeEnd, valueEnd);
 		}
 	}
 }

@@ -242,7 +242,6 @@ namespace UnityEngine {
 			} });
 		}
 
-		public void CancelInvoke() { Host.timers.RemoveAll(x => (object)x.owner == this); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			if (!gameObject.activeInHierarchy) {

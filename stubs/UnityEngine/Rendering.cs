@@ -11,7 +11,6 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 		public bool enabled = true;
 		public Material sharedMaterial;
 		private bool _ownMaterial;
@@ -48,7 +47,6 @@ namespace UnityEngine {
 	}
 
 	public static class Screen {
-		public static int width => 1080;
 		public static int height => 1920;
 	}
 }
