@@ -57,8 +57,9 @@ public static class World {
 		foreach ( GameObject g in Host.Objects() ) {
 			Overlay overlay = g.GetComponent<Overlay>();
 			Text text = g.GetComponent<Text>();
-			if ( !g.activeInHierarchy ) continue;
-			if ( overlay != null && overlay.isOpen() ) Console.WriteLine("overlay " + g.name);
+			Overlay owner = g.GetComponentInParent<Overlay>();
+			if ( !g.activeInHierarchy || owner != null && !owner.isOpen() ) continue;
+			if ( overlay != null ) Console.WriteLine("overlay " + g.name);
 			if ( g.GetComponent<Button>() != null || g.GetComponent<ButtonHold>() != null ) Console.WriteLine("  button " + g.name + " \"" + g.GetComponentInChildren<Text>().text + "\"");
 			else if ( text != null && text.text != "" && g.name != "Text" ) Console.WriteLine("  " + g.name + ": " + text.text.Replace("\n", " / "));
 			Image image = g.GetComponent<Image>();
