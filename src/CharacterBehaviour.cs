@@ -11,7 +11,7 @@ public class CharacterBehaviour : MonoBehaviour {
 	[SerializeField] private ObjectivesScreen _objectivesScreenPrefab;
 
 	/// <summary>
-	/// Tries at the current level, this one included.
+	/// Tries at the current level, this one included; restarts when the power-up is offered.
 	/// </summary>
 	public static int GetTries () {
 		return _tries;
@@ -21,6 +21,7 @@ public class CharacterBehaviour : MonoBehaviour {
 		_tries = Application.loadedLevelName == _lastLevel ? _tries + 1 : 1;
 		_lastLevel = Application.loadedLevelName;
 		if ( OverlayPowerUp.ShouldShow() ) {
+			_tries = 0;
 			OverlayManager.script.AddOverlay(OverlayManager.script.GetOverlay<OverlayPowerUp>());
 		}
 	}

@@ -193,15 +193,14 @@ public abstract class Overlay : UIComponent
 
         // Open standard visibility tweening
         foreach (Graphic target in allImages) {
-            // Force alpha to zero, then tween to 1
-            Color temp = target.color;
-            // Alpha is zeroed on the dismiss button too; only the fade-in below skips it.
-            temp.a = 0;
-            target.color = temp;
-
 			if (_dismissButton != null && target.transform == _dismissButton.transform) {
 				continue;
 			}
+
+            // Force alpha to zero, then tween to 1
+            Color temp = target.color;
+            temp.a = 0;
+            target.color = temp;
 
             // Set visibility
             target.DOFade(1, showTime);

@@ -9,8 +9,11 @@ public class OverlayChanceManager : MonoBehaviour {
 		if ( StaminaManager.script.IsUnderPercent(0.2f) ) {
 			qualifiesForStaminaRefillChance();
 		}
-		if ( OverlayRateOurApp.canRate() ) OverlayManager.script.AddOverlay(OverlayManager.script.GetOverlay<OverlayRateOurApp>(), false);
-		else if ( OverlayLikeOurApp.canLike() ) OverlayManager.script.AddOverlay(OverlayManager.script.GetOverlay<OverlayLikeOurApp>(), false);
+		if ( OverlayRateOurApp.canRate() ) {
+			OverlayManager.script.AddOverlay(OverlayManager.script.GetOverlay<OverlayRateOurApp>(), false);
+		} else if ( OverlayLikeOurApp.canLike() ) {
+			OverlayManager.script.AddOverlay(OverlayManager.script.GetOverlay<OverlayLikeOurApp>(), false);
+		}
 	}
 
 	private void qualifiesForStaminaRefillChance () {

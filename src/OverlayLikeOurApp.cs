@@ -42,9 +42,7 @@ public class OverlayLikeOurApp : OverlayAlert {
   }
 
   private void onLikeClick() {
-    // Saves the status under OverlayRateOurApp's prefix, so canLike and canRate read the same
-    // "status" key.
-    PlayerPrefs.SetString(OverlayRateOurApp.SAVE_PREFIX + "status", "liked");
+    PlayerPrefs.SetString(OverlayLikeOurApp.SAVE_PREFIX + "status", "liked");
 
     Application.OpenURL(getLikeLink());
     // Liking refills energy before the dialog closes.
@@ -58,12 +56,12 @@ public class OverlayLikeOurApp : OverlayAlert {
   }
 
   private void onNeverClick() {
-    PlayerPrefs.SetString(OverlayRateOurApp.SAVE_PREFIX + "status", "never");
+    PlayerPrefs.SetString(OverlayLikeOurApp.SAVE_PREFIX + "status", "never");
     close();
   }
 
   public static bool canLike() {
-    string lastStatus = PlayerPrefs.GetString(OverlayRateOurApp.SAVE_PREFIX + "status");
+    string lastStatus = PlayerPrefs.GetString(OverlayLikeOurApp.SAVE_PREFIX + "status");
     if (lastStatus == "liked") {
       return false;
     } else if (lastStatus == "never") {

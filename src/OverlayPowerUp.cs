@@ -13,7 +13,7 @@ public class OverlayPowerUp : OverlayBox {
 
 	/// <summary>
 	/// True only once tries exceed _interval - 1. With 5, try 4 starts caching the rewarded ad and
-	/// returns false; try 5 onward returns true.
+	/// returns false; try 5 returns true, and the player then restarts its count of tries.
 	/// </summary>
 	public static bool ShouldShow(){
 		int _tries = CharacterBehaviour.GetTries();

@@ -63,8 +63,7 @@ public class OverlayRateOurApp : OverlayAlert {
   }
 
   /// <summary>
-  /// A stored "rated" or "never" status, including "never" from the like dialog, stops the prompt
-  /// for good.
+  /// A stored "rated" or "never" status stops the prompt for good.
   /// </summary>
   public static bool canRate() {
     string lastStatus = PlayerPrefs.GetString(OverlayRateOurApp.SAVE_PREFIX + "status");

@@ -6,11 +6,11 @@ using UnityEngine.EventSystems;
 /// Plays the punch-scale animation when the pointer is released.
 /// </summary>
 public class UIClickAnimation : ClickAnimation, IPointerUpHandler {
+  private IEnumerator _punch;
+
   public void OnPointerUp(PointerEventData eventData) {
     doPunchScaleAnimation();
   }
-
-  private IEnumerator _punch;
 
   public override void doPunchScaleAnimation() {
     // The running punch's own enumerator is stopped, so a new punch replaces an earlier one.

@@ -26,7 +26,7 @@ public class AdTests : Play {
 	}
 
 	[Fact]
-	public void AFailedLoadHidesThePreloaderAndNeverShowsTheAd () {
+	public void AFailedLoadHidesThePreloaderAndFailsTheWaitingShowWithoutShowingIt () {
 		AdSystem ads = Ads.GetSystem();
 		List<AdSystem.Response> failed = new List<AdSystem.Response>();
 		int started = 0;
@@ -43,6 +43,6 @@ public class AdTests : Play {
 		ads.cacheRewarded();
 		Do("wait 4");
 		Assert.Equal(0, started);
-		Assert.Equal(new[] { AdSystem.Response.NO_INTERNET }, failed);
+		Assert.Equal(new[] { AdSystem.Response.NO_INTERNET, AdSystem.Response.NO_INTERNET }, failed);
 	}
 }

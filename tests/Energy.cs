@@ -5,6 +5,11 @@ using Xunit;
 public class EnergyTests : Play {
 	static void Ago (string key, int seconds) { PlayerPrefs.SetString(key, System.DateTime.UtcNow.AddSeconds(-seconds).ToString()); }
 
+	static void ADayAgo () {
+		Ago("overlay_rate_our_app_time", 90000);
+		Ago("OverlayLikeOurApptime", 90000);
+	}
+
 	static string[] Alerts () {
 		return Host.Objects().Select(g => g.GetComponent<OverlayAlert>()).Where(a => a != null && a.isOpen()).Select(a => a.title.text).ToArray();
 	}
@@ -88,7 +93,7 @@ public class EnergyTests : Play {
 	[Fact]
 	public void TheRefillOfferNeedsALowBarLuckAndTenHoursAndAnyResultClosesIt () {
 		(int, int, int)[] cases = { (1, 14, 36001), (0, 0, 36001), (0, 14, 35000), (0, 14, 36001) };
-		Fyber.AdNetwork.Viewer = Fyber.AdEnd.Closed;
+		Fyber.AdNetwork.Online = false;
 		foreach ( var (energy, seed, ago) in cases ) {
 			PlayerPrefs.SetInt("stamina", energy);
 			Ago("OverlayChangeLightningsForAd", ago);
@@ -96,7 +101,7 @@ public class EnergyTests : Play {
 			Do("load levelselector");
 			Assert.Equal(ago > 36000 && seed == 14 && energy == 0, Open<OverlayChangeLightningsForAd>() != null);
 		}
-		Do("wait 1", "click lightning-ad", "wait 3");
+		Do("wait 1", "click lightning-ad", "wait 1");
 		Assert.Null(Open<OverlayChangeLightningsForAd>());
 		Assert.Equal(0, Energy());
 	}
@@ -106,27 +111,30 @@ public class EnergyTests : Play {
 		PlayerPrefs.SetInt("stamina", 1);
 		PlayerPrefs.SetInt("unlocked_levels", 25);
 		Ago("overlay_rate_our_app_time", 90000);
-		Do("load levelselector", "wait 1", "click rate", "wait 1.2");
+		Do("load levelselector", "click rate", "wait 1.2");
 		Assert.Equal("rated", PlayerPrefs.GetString("overlay_rate_our_app_status"));
 		Assert.Equal(5, Energy());
 		Assert.Null(Open<OverlayRateOurApp>());
 	}
 
 	[Fact]
-	public void PromptsNeedTheirLevelsAndADayAndNeverStopsBoth () {
+	public void PromptsNeedTheirLevelsAndADayAndEachKeepsItsOwnAnswer () {
 		PlayerPrefs.SetInt("unlocked_levels", 15);
-		Ago("overlay_rate_our_app_time", 90000);
-		Ago("OverlayLikeOurApptime", 90000);
+		ADayAgo();
 		Do("load levelselector");
 		Assert.Null(Open<OverlayRateOurApp>());
 		Assert.NotNull(Open<OverlayLikeOurApp>());
-		Do("wait 1", "click like-later", "load levelselector");
+		Do("click like-later", "load levelselector");
 		Assert.Null(Open<OverlayLikeOurApp>());
-		Ago("OverlayLikeOurApptime", 90000);
-		Do("load levelselector", "wait 1", "click like-never");
 		PlayerPrefs.SetInt("unlocked_levels", 25);
-		Ago("overlay_rate_our_app_time", 90000);
-		Ago("OverlayLikeOurApptime", 90000);
+		ADayAgo();
+		Do("load levelselector");
+		Assert.NotNull(Open<OverlayRateOurApp>());
+		Do("click rate-never");
+		ADayAgo();
+		Do("load levelselector", "click like", "wait 1");
+		Assert.Equal("liked", PlayerPrefs.GetString("OverlayLikeOurAppstatus"));
+		ADayAgo();
 		Do("load levelselector");
 		Assert.Null(Open<OverlayRateOurApp>());
 		Assert.Null(Open<OverlayLikeOurApp>());

@@ -82,8 +82,10 @@ public class LevelTests : Play {
 	}
 
 	[Fact]
-	public void FifthTryOffersThePowerUpWhoseAdStopsDeath () {
+	public void EveryFifthTryOffersThePowerUpWhoseAdStopsDeath () {
 		Do("load level1", "load level1", "load level1", "load level1", "wait 1");
+		Assert.Null(Open<OverlayPowerUp>());
+		Do("load level1", "click powerup-dont", "load level1", "load level1", "load level1", "load level1", "wait 1");
 		Assert.Null(Open<OverlayPowerUp>());
 		Do("load level1", "click powerup-use", "wait 3.5");
 		Assert.Null(Open<OverlayPowerUp>());
@@ -92,14 +94,12 @@ public class LevelTests : Play {
 	}
 
 	[Fact]
-	public void PowerUpClosesWithoutEffectOnDontUseOrASkippedAd () {
+	public void PowerUpClosesWithoutEffectOnASkippedAd () {
 		Fyber.AdNetwork.Viewer = Fyber.AdEnd.Closed;
 		Do("load level1", "load level1", "load level1", "load level1", "wait 1", "load level1", "click powerup-use", "wait 4");
 		Assert.Null(Open<OverlayPowerUp>());
 		Do("send player Die");
 		Assert.NotNull(Open<OverlayLevelFailed>());
-		Do("load level1", "click powerup-dont");
-		Assert.Null(Open<OverlayPowerUp>());
 		Assert.False(PowerUpsManager.script.isPowerUpActive(PowerUpsManager.script.immortal));
 	}
 

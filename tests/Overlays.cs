@@ -35,6 +35,8 @@ public class OverlayTests : Play {
 		int below = Open<OverlaySettings>().GetComponent<Canvas>().sortingOrder;
 		Assert.True(top.GetComponent<Canvas>().sortingOrder > below);
 		Assert.True(UIBasicStats.script.topCanvas.GetComponent<Canvas>().sortingOrder < top.GetComponent<Canvas>().sortingOrder);
+		Do("wait 1");
+		Assert.Equal(1f, Host.Find("OverlaySettings-dim").GetComponent<Image>().color.a);
 		int dismissed = 0, closed = 0;
 		top.onDismiss += () => dismissed++;
 		top.onClosed += o => closed++;

@@ -7,6 +7,8 @@ namespace ElsaRex {
         /// </summary>
         public class AdSystemFyber : AdSystem {
             private Ad[] _ads = new Ad[2];
+            /// <summary>A show per type that waits for the running load.</summary>
+            private bool[] _waiting = new bool[2];
 
             public override void cacheRewarded() {
                 cache(Type.REWARDED);
@@ -37,13 +39,23 @@ namespace ElsaRex {
                 dispatchCachingStarted(type, Response.WAIT);
                 AdNetwork.Request(type.ToString(), ad => {
                     _ads[(int)type] = ad;
+                    _waiting[(int)type] = false;
                     dispatchCachingCompleted(type, Response.SUCCESS);
-                }, () => dispatchCachingFailed(type, noAd()));
+                }, () => {
+                    Response response = noAd();
+                    dispatchCachingFailed(type, response);
+                    // The base has dropped the waiting show; its caller still gets a result.
+                    if (_waiting[(int)type]) {
+                        _waiting[(int)type] = false;
+                        dispatchFailed(type, response);
+                    }
+                });
             }
 
             private void show(Type type, bool wait) {
                 // The base has deferred the show until caching completes.
                 if (wait && GetCacheStatus(type) == CacheStatus.CACHING) {
+                    _waiting[(int)type] = true;
                     return;
                 }
                 if (GetCacheStatus(type) != CacheStatus.IS_CACHED) {

@@ -11,7 +11,7 @@ namespace Billing {
 		public event BillingEvent onInventoryLoaded;
 
 		/// <summary>Seconds the store takes to answer.</summary>
-		public const float DELAY = 0.5f;
+		private const float DELAY = 0.5f;
 
 		private HashSet<string> _owned = new HashSet<string>();
 
@@ -33,7 +33,7 @@ namespace Billing {
 		}
 
 		/// <summary>For a test's own call only: owns the item and raises onPurchaseDone.</summary>
-		public void Grant (string id) {
+		internal void Grant (string id) {
 			_owned.Add(id);
 			if ( onPurchaseDone != null ) onPurchaseDone();
 		}

@@ -12,7 +12,7 @@ namespace DG.Tweening {
 	public delegate void TweenCallback();
 
 	public class Tween {
-		public object target;
+		internal object target;
 		internal float duration, delay, time, overshoot = 1.70158f;
 		internal Ease ease = Ease.OutQuad;
 		internal Func<Action<float>> start;
@@ -102,13 +102,9 @@ namespace DG.Tweening {
 		}
 
 		public static Tweener DOScale(this Transform target, float endValue, float duration) {
-			return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
-		}
-
-		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) {
 			return DOTween.To(target, duration, () => {
 				Vector3 s = target.localScale;
-				return p => target.localScale = s + (endValue - s) * p;
+				return p => target.localScale = s + (Vector3.one * endValue - s) * p;
 			});
 		}
 
@@ -125,8 +121,8 @@ namespace DG.Tweening {
 
 		public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration) {
 			return DOTween.To(target, duration, () => {
-				Vector2 s = target.anchoredPosition;
-				return p => target.anchoredPosition = s + (endValue - s) * p;
+				Vector3 s = target.anchoredPosition;
+				return p => target.anchoredPosition = s + ((Vector3)endValue - s) * p;
 			});
 		}
 

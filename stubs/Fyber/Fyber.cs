@@ -28,7 +28,7 @@ namespace Fyber {
 	}
 
 	public class Ad {
-		public string type;
+		internal string type;
 
 		/// <summary>Plays for 3 s, then ends as the viewer setting says.</summary>
 		public void Start (Action<AdEnd> finished) {

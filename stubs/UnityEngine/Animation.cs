@@ -9,7 +9,7 @@ namespace UnityEngine {
 
 	public class AnimationClip : Object {
 		public float length;
-		public List<AnimationEvent> events = new List<AnimationEvent>();
+		internal List<AnimationEvent> events = new List<AnimationEvent>();
 
 		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
 	}

@@ -12,13 +12,13 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) { _d[key] = value; }
 		public static void SetFloat(string key, float value) { _d[key] = value; }
 		public static void SetString(string key, string value) { _d[key] = value; }
-		public static void DeleteAll() { _d.Clear(); }
+		internal static void DeleteAll() { _d.Clear(); }
 	}
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+		internal static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -27,13 +27,12 @@ namespace UnityEngine {
 	public sealed class HideInInspector : Attribute {}
 
 	public sealed class RangeAttribute : Attribute {
-		public readonly float min, max;
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute(float min, float max) {}
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute {
-		public Type m_Type0;
+		internal Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
 }

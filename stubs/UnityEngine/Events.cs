@@ -24,7 +24,6 @@ namespace UnityEngine.Events {
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
 		/// A listener without the argument, as the editor lets one wire.
 		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls.RemoveAll(call.Equals); }
 		public void Invoke(T0 arg0) {
 			foreach (Delegate call in calls.ToArray()) {
 				if (call is UnityAction action) action();

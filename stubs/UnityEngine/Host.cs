@@ -65,8 +65,7 @@ namespace UnityEngine {
 				Time.timeSinceLevelLoad += deltaTime;
 				Input.down = Input.next;
 				Input.next = new HashSet<string>();
-				foreach (var m in Behaviours())
-					if (m.awake && !m.started && m.on && Live(m)) { m.started = true; Send(m, "Start"); }
+				Starts();
 				foreach (var m in Behaviours()) if (m.started && m.on && Live(m)) Send(m, "Update");
 				foreach (var c in coroutines.ToArray())
 					if (!c.done && c.frame != frame && !c.owner.destroyed && Time.time + Eps >= c.at) Step(c);
@@ -109,7 +108,9 @@ namespace UnityEngine {
 			Pointer<IPointerClickHandler>(go, (h, e) => h.OnPointerClick(e));
 		}
 
+		/// Pending Starts run first, as Unity runs them before the frame's input.
 		static void Pointer<T>(GameObject go, Action<T, PointerEventData> f) {
+			Starts();
 			var e = new PointerEventData();
 			foreach (T h in go.comps.OfType<T>().ToArray())
 				if (go.activeInHierarchy && !(h is Behaviour b && !b.on)) Safe(() => f(h, e));
@@ -132,7 +133,7 @@ namespace UnityEngine {
 			return all.Where(g => g.transform.parent == null && !g.asset).SelectMany(g => g.Tree()).ToList();
 		}
 
-		public static void After(float seconds, Action action) { timers.Add(new Timer { at = Time.time + seconds, a = action }); }
+		internal static void After(float seconds, Action action) { timers.Add(new Timer { at = Time.time + seconds, a = action }); }
 
 		internal static void LoadLevel(string name) {
 			if (inFrame) load = name;
@@ -151,6 +152,11 @@ namespace UnityEngine {
 			int level = scenes.Keys.ToList().IndexOf(name);
 			foreach (var m in Behaviours())
 				if (m.awake && !Send(m, "OnLevelWasLoaded")) Send(m, "OnLevelWasLoaded", level);
+		}
+
+		static void Starts() {
+			foreach (var m in Behaviours())
+				if (m.awake && !m.started && m.on && Live(m)) { m.started = true; Send(m, "Start"); }
 		}
 
 		static List<MonoBehaviour> Behaviours() {
@@ -234,18 +240,15 @@ namespace UnityEngine {
 	}
 
 	public static class Resources {
-		public static Object Load(string path) { return Host.resources.TryGetValue(path, out Object o) ? o : null; }
 		public static Object Load(string path, Type systemTypeInstance) {
-			Object o = Load(path);
-			return systemTypeInstance.IsInstanceOfType(o) ? o : null;
+			return Host.resources.TryGetValue(path, out Object o) && systemTypeInstance.IsInstanceOfType(o) ? o : null;
 		}
 	}
 
 	public static class Time {
-		public static float time { get; internal set; }
+		internal static float time { get; set; }
 		public static float deltaTime { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
-		/// Game time too: the frames are simulated.
 	}
 
 	public static class Input {

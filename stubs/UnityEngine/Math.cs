@@ -10,16 +10,9 @@ namespace UnityEngine {
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero => new Vector2(0, 0);
-		public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator *(float d, Vector2 a) { return a * d; }
-		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).magnitude < 1e-5f; }
-		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
@@ -30,20 +23,17 @@ namespace UnityEngine {
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) {}
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 right => new Vector3(1, 0, 0);
-		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
+		internal float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+		public Vector3 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : zero;
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
-		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
@@ -54,21 +44,22 @@ namespace UnityEngine {
 	/// Holds plain euler angles.
 	[Serializable]
 	public struct Quaternion {
-		public Vector3 eulerAngles;
+		internal Vector3 eulerAngles;
 
 		public static Quaternion identity => new Quaternion();
 	}
 
 	[Serializable]
 	public struct Color {
-		public float r, g, b, a;
+		internal float r, g, b;
+		public float a;
 
 		public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public static Color white => new Color(1, 1, 1);
 		public static Color clear => new Color(0, 0, 0, 0);
 
-		public static Color Lerp(Color x, Color y, float t) {
+		internal static Color Lerp(Color x, Color y, float t) {
 			t = Mathf.Clamp01(t);
 			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
 		}
@@ -81,11 +72,10 @@ namespace UnityEngine {
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
+		internal static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
@@ -100,7 +90,7 @@ namespace UnityEngine {
 	}
 
 	public struct Keyframe {
-		public float time, value;
+		internal float time, value;
 
 		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
@@ -108,9 +98,8 @@ namespace UnityEngine {
 	/// Evaluates linearly between its keys.
 	[Serializable]
 	public class AnimationCurve {
-		public Keyframe[] keys;
+		internal Keyframe[] keys;
 
-		public AnimationCurve() { keys = new Keyframe[0]; }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		public float Evaluate(float time) {

@@ -1,4 +1,4 @@
-// Stands in for Unity's engine API: Object, GameObject, Component, Behaviour, MonoBehaviour, coroutines, Transform.
+// Stands in for Unity's engine API: Object, GameObject, Component, Behaviour, MonoBehaviour, coroutines, Transform, Camera, Canvas, ScriptableObject.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,12 +19,11 @@ namespace UnityEngine {
 		static bool Dead(Object o) { return (object)o == null || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return Dead(a) || Dead(b) ? Dead(a) && Dead(b) : (object)a == b; }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !Dead(o); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		/// Takes effect at the end of the frame (of the next frame when called outside one).
 		public static void Destroy(Object obj, float t = 0) {
-			if (!obj) return;
+			if (obj == null) return;
 			if (t > 0) Host.After(t, () => Destroy(obj));
 			else Host.doomed.Add(obj);
 		}
@@ -157,7 +156,7 @@ namespace UnityEngine {
 			o.destroyed = true;
 		}
 
-		public Component GetComponent(Type type) { return comps.FirstOrDefault(type.IsInstanceOfType); }
+		internal Component GetComponent(Type type) { return comps.FirstOrDefault(type.IsInstanceOfType); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 
@@ -212,12 +211,10 @@ namespace UnityEngine {
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
 
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 	}
 
 	public class Behaviour : Component {
@@ -258,8 +255,6 @@ namespace UnityEngine {
 		public void StopCoroutine(IEnumerator routine) {
 			foreach (var c in Host.coroutines) if ((object)c.owner == this && c.e == routine) c.done = true;
 		}
-
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
 		public void StopAllCoroutines() {
 			foreach (var c in Host.coroutines) if ((object)c.owner == this) c.done = true;
