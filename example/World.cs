@@ -12,9 +12,10 @@ public static class World {
 	static ObjectiveCollection quests;
 	static LevelInfoCollection levelInfo;
 
+	static readonly string[] commands = { "click NAME", "hold NAME SECONDS", "key K", "slide NAME VALUE", "send NAME MESSAGE", "load SCENE", "wait SECONDS", "show", "look NAME", "quit" };
+
 	/// The host's start: the kept objects, the "preloader" resource, the scenes, then the level selector.
 	public static void Start () {
-		Host.Reset();
 		quests = ScriptableObject.CreateInstance<ObjectiveCollection>();
 		levelInfo = ScriptableObject.CreateInstance<LevelInfoCollection>();
 		foreach ( string level in levels ) {
@@ -30,25 +31,41 @@ public static class World {
 		Host.Frame();
 	}
 
+	/// Runs one command line, then a frame; a line that can't be carried out prints why and the run goes on.
 	public static void Command (string line) {
-		string[] a = line.Trim().Split(' ');
+		string[] a = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string form = Array.Find(commands, c => a.Length > 0 && c.Split(' ')[0] == a[0]);
+		if ( form == null ) Console.WriteLine("commands: " + string.Join(", ", commands));
+		else if ( form.Split(' ').Length != a.Length ) Console.WriteLine("usage: " + form);
+		else {
+			try { Run(a, form); }
+			catch ( FormatException ) { Console.WriteLine("usage: " + form + " (a number)"); }
+		}
+		Host.Frame();
+	}
+
+	static void Run (string[] a, string form) {
 		GameObject target = a.Length > 1 ? Host.Find(a[1]) : null;
-		if ( "click hold slide send".Contains(a[0]) && target == null ) {
-			Console.WriteLine("nothing named " + (a.Length > 1 ? a[1] : "") + " on screen");
+		if ( a[0] == "look" && target == null ) target = Host.Objects().Find(g => g.name == a[1]);
+		if ( form.Contains(" NAME") && target == null ) {
+			Console.WriteLine("nothing named " + a[1] + " on screen");
 			return;
 		}
 		switch ( a[0] ) {
 			case "click": Host.Click(target); break;
-			case "hold": Host.PointerDown(target); Host.Run(F(a[2])); Host.PointerUp(target); break;
+			case "hold": float seconds = F(a[2]); Host.PointerDown(target); Host.Run(seconds); Host.PointerUp(target); break;
 			case "key": Host.PressKey(a[1]); break;
-			case "slide": target.GetComponent<Slider>().value = F(a[2]); break;
+			case "slide":
+				Slider slider = target.GetComponent<Slider>();
+				if ( slider == null ) Console.WriteLine(a[1] + " is no slider");
+				else slider.value = F(a[2]);
+				break;
 			case "send": target.SendMessage(a[2]); break;
 			case "load": ScreenManager.script.gotoScene(a[1]); break;
 			case "wait": Host.Run(F(a[1])); break;
 			case "show": Show(); break;
-			default: Console.WriteLine("commands: click NAME, hold NAME SECONDS, key K, slide NAME VALUE, send NAME MESSAGE, load SCENE, wait SECONDS, show, quit"); break;
+			case "look": Look(target); break;
 		}
-		Host.Frame();
 	}
 
 	static float F (string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -65,6 +82,20 @@ public static class World {
 			Image image = g.GetComponent<Image>();
 			if ( image != null && image.sprite != null ) Console.WriteLine("  " + g.name + ": image " + image.sprite.name);
 		}
+	}
+
+	/// One object's active state, local position, z angle, scale and the colour of its graphic or renderer.
+	static void Look (GameObject g) {
+		Transform t = g.transform;
+		string line = g.name + (g.activeInHierarchy ? " active" : " inactive") + " position " + t.localPosition
+			+ " angle " + t.localEulerAngles.z.ToString("F1", CultureInfo.InvariantCulture) + " scale " + t.localScale;
+		Graphic graphic = g.GetComponent<Graphic>();
+		SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
+		Renderer renderer = g.GetComponent<Renderer>();
+		if ( graphic != null ) line += " color " + graphic.color;
+		else if ( sprite != null ) line += " color " + sprite.color;
+		else if ( renderer != null ) line += " color " + renderer.material.color;
+		Console.WriteLine(line);
 	}
 
 	static GameObject Node (string name, GameObject parent, params Type[] types) {

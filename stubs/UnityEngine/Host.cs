@@ -34,7 +34,7 @@ namespace UnityEngine {
 			scenes.Clear(); resources.Clear();
 			building = frame = 0;
 			load = null;
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.KeepIn(null);
 			Time.time = Time.deltaTime = Time.timeSinceLevelLoad = 0;
 			Input.down.Clear(); Input.next.Clear();
 			DOTween.Clear();
@@ -53,6 +53,9 @@ namespace UnityEngine {
 				}
 			}
 		}
+
+		/// Keeps PlayerPrefs in this plain text file between starts, as Unity keeps them between launches.
+		public static void KeepPrefs(string file) { PlayerPrefs.KeepIn(file); }
 
 		public static GameObject Prefab(string name) { return new GameObject(name) { asset = true }; }
 
