@@ -128,6 +128,10 @@ public abstract class Overlay : UIComponent
     /// onClosed is not dispatched here but from AnimationOutDone, once hideTime has passed.
     /// </summary>
     public override void close() {
+        // Already closing
+        if (!_isOpen) {
+            return;
+        }
         // Animate closing (and react when async done)
         animateClose();
 

@@ -25,7 +25,8 @@ public class OverlayEnergy : OverlayBox {
     AdSystem ad = Ads.GetSystem();
     ad.cacheRewarded();
     Retention.script.onRetentionLightnings += onLightningGained;
-    // Unsubscribes on the first purchase event, so only the first purchase can close this overlay.
+    // Unsubscribes on the first purchase event or at destroy, so only the first purchase can close
+    // this overlay.
     ShopManager.script.system.onPurchaseDone += OnPurchaseDone;
   }
 
@@ -43,6 +44,7 @@ public class OverlayEnergy : OverlayBox {
   public override void OnDestroy() {
     base.OnDestroy();
     Retention.script.onRetentionLightnings -= onLightningGained;
+    ShopManager.script.system.onPurchaseDone -= OnPurchaseDone;
     removeAdListeners();
     removeButtonListeners();
   }
@@ -70,8 +72,9 @@ public class OverlayEnergy : OverlayBox {
     if (ad.GetCacheStatus(AdSystem.Type.REWARDED) != AdSystem.CacheStatus.IS_CACHED) {
       ad.cacheRewarded();
     }
-    // Ad listeners are added on each click and removed on each result, so one click gets one
+    // Ad listeners are added on each click, once, and removed on each result, so one click gets one
     // reward.
+    removeAdListeners();
     ad.onCompleted += onAdComplete;
     ad.onSkipped += onAdFailed;
     ad.onFailed += onAdFailed;

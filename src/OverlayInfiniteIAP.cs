@@ -15,6 +15,8 @@ public class OverlayInfiniteIAP : OverlayBox {
 
   public override void OnDestroy() {
     removeButtonListeners();
+    ShopManager.script.system.onPurchaseDone -= OnPurchaseDone;
+    ShopManager.script.system.onPurchaseFail -= OnPurchaseFail;
   }
 
   private void addButtonListeners() {

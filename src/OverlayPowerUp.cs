@@ -45,6 +45,10 @@ public class OverlayPowerUp : OverlayBox {
     public void Use()
     {
         // Skipped and failed both close without a reward; only a completed ad grants the power-up.
+        // A second tap subscribes nothing twice, as OnDestroy removes one of each.
+        Ads.GetSystem().onCompleted -= onAdComplete;
+        Ads.GetSystem().onSkipped -= onAdFailed;
+        Ads.GetSystem().onFailed -= onAdFailed;
         Ads.GetSystem().onCompleted += onAdComplete;
         Ads.GetSystem().onSkipped += onAdFailed;
         Ads.GetSystem().onFailed += onAdFailed;

@@ -10,8 +10,8 @@ public class OverlaySkip : OverlayBox {
 
   public override void Awake() {
     base.Awake();
-    // Listeners are added once in Awake and removed after the first ad result, so only one ad
-    // result per overlay instance is handled.
+    // Listeners are added in Awake and again on each skip click, and removed after each ad result,
+    // so each show's one result is handled.
     addAdListeners();
     AdSystem ad = Ads.GetSystem();
     ad.cacheRewarded();
@@ -28,6 +28,8 @@ public class OverlaySkip : OverlayBox {
     if (ad.GetCacheStatus(AdSystem.Type.REWARDED) != AdSystem.CacheStatus.IS_CACHED) {
       ad.cacheRewarded();
     }
+    removeAdListeners();
+    addAdListeners();
     ad.showRewarded();
   }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class PersitantTimers {
 
@@ -10,9 +11,9 @@ public class PersitantTimers {
 		string resultString = PlayerPrefs.GetString(id);
 
 		if ( resultString == null || resultString == String.Empty || overwrite ) {
-			// UTC time stored as text in the current culture's format. Parsing uses that same
-			// culture.
-			PlayerPrefs.SetString(id, DateTime.UtcNow.ToString());
+			// UTC time stored as text in the invariant culture's format, so a change of the device's
+			// language still parses it.
+			PlayerPrefs.SetString(id, DateTime.UtcNow.ToString(CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -22,7 +23,7 @@ public class PersitantTimers {
 
 	public static int getPassedSeconds (string id) {
 		string resultString = PlayerPrefs.GetString(id);
-		string timeNowString = DateTime.UtcNow.ToString();
+		string timeNowString = DateTime.UtcNow.ToString(CultureInfo.InvariantCulture);
 
 		if ( resultString == null || resultString == String.Empty ) {
 			//if timer has not been set, set it and return 0
@@ -30,8 +31,8 @@ public class PersitantTimers {
 			PlayerPrefs.SetString(id, timeNowString);			
 		}
 
-		DateTime oldDate = DateTime.Parse(resultString);
-		DateTime newDate = DateTime.Parse(timeNowString);
+		DateTime oldDate = DateTime.Parse(resultString, CultureInfo.InvariantCulture);
+		DateTime newDate = DateTime.Parse(timeNowString, CultureInfo.InvariantCulture);
 
 		// Cast to int, so the result is whole seconds.
 		int durationSeconds = (int)(newDate - oldDate).TotalSeconds;

@@ -26,6 +26,19 @@ public class AdTests : Play {
 	}
 
 	[Fact]
+	public void AWaitingRewardedShowIsNotTakenByTheInterstitialCachedFirst () {
+		AdSystem ads = Ads.GetSystem();
+		List<T> started = new List<T>();
+		ads.onStarted += (t, r) => started.Add(t);
+		ads.cacheInterstitial();
+		ads.cacheRewarded();
+		ads.showRewarded(true);
+		Do("wait 1");
+		Assert.Null(Host.Find("preloader(Clone)"));
+		Assert.Equal(new[] { T.REWARDED }, started);
+	}
+
+	[Fact]
 	public void AFailedLoadHidesThePreloaderAndFailsTheWaitingShowWithoutShowingIt () {
 		AdSystem ads = Ads.GetSystem();
 		List<AdSystem.Response> failed = new List<AdSystem.Response>();

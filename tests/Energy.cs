@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -51,6 +53,7 @@ public class EnergyTests : Play {
 
 	[Fact]
 	public void TheInfinitePurchaseFailsAndClosesAndOwningItMakesEnergyUnlimited () {
+		Do("click hud-energy", "click OverlayEnergy-dim", "wait 1");
 		Do("click hud-energy", "click energy-infinite", "click buy", "wait 1");
 		Assert.Null(Open<OverlayInfiniteIAP>());
 		Assert.NotNull(Open<OverlayEnergy>());
@@ -81,13 +84,22 @@ public class EnergyTests : Play {
 		PlayerPrefs.SetInt("stamina", 0);
 		Ago("OverlayChangeLightningsForAd", 36001);
 		Random.InitState(14);
-		Do("load levelselector", "click lightning-ad");
-		Assert.NotNull(Host.Find("preloader(Clone)"));
-		Do("wait 1");
-		Assert.Null(Host.Find("preloader(Clone)"));
-		Do("wait 3");
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		try {
+			Do("load levelselector", "click lightning-ad");
+			Assert.NotNull(Host.Find("preloader(Clone)"));
+			Do("wait 1");
+			Assert.Null(Host.Find("preloader(Clone)"));
+			Do("wait 4");
+		} finally {
+			System.Console.SetOut(console);
+		}
 		Assert.Equal(5, Energy());
 		Assert.Null(Open<OverlayChangeLightningsForAd>());
+		// Its destroy opens nothing again.
+		Assert.Single(Regex.Matches(log.ToString(), "overlay:open:ChangeLightningsForAd"));
 	}
 
 	[Fact]
@@ -115,6 +127,20 @@ public class EnergyTests : Play {
 		Assert.Equal("rated", PlayerPrefs.GetString("overlay_rate_our_app_status"));
 		Assert.Equal(5, Energy());
 		Assert.Null(Open<OverlayRateOurApp>());
+	}
+
+	[Fact]
+	public void APromptsTimeReadsTheSameAfterTheLanguageChanges () {
+		CultureInfo was = CultureInfo.CurrentCulture;
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			PlayerPrefs.SetString("overlay_rate_our_app_time", "");
+			Do("load levelselector");
+			CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+			Assert.InRange(PersitantTimers.getPassedSeconds("overlay_rate_our_app_time"), 0, 5);
+		} finally {
+			CultureInfo.CurrentCulture = was;
+		}
 	}
 
 	[Fact]

@@ -74,11 +74,14 @@ public class LevelTests : Play {
 	}
 
 	[Fact]
-	public void SkippedSkipAdOpensTheSkippedAlertAndUnlocksNothing () {
+	public void SkippedSkipAdOpensTheSkippedAlertAndUnlocksNothingTillOneIsWatched () {
 		Fyber.AdNetwork.Viewer = Fyber.AdEnd.Closed;
 		Do("load level1", "send player Die", "click level-skip", "wait 1", "click skip-ad", "wait 5");
 		Assert.Equal("SKIPPED", Open<OverlayAlert>().title.text);
 		Assert.Equal(1, Unlocked());
+		Fyber.AdNetwork.Viewer = Fyber.AdEnd.Watched;
+		Do("click skip-ad", "wait 5");
+		Assert.Equal(2, Unlocked());
 	}
 
 	[Fact]

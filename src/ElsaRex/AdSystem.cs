@@ -15,6 +15,8 @@ namespace ElsaRex {
 
             CacheStatus interstitialCacheStatus = CacheStatus.NOT_CACHED;
             CacheStatus rewardedCacheStatus = CacheStatus.NOT_CACHED;
+            /// <summary>The type whose show waits for its caching; another type's caching leaves it waiting.</summary>
+            Type waitingType;
 
             protected bool debugMode = false;
             protected static Text debugTextArea = null;
@@ -179,17 +181,22 @@ namespace ElsaRex {
             /// <summary>
             /// The base only handles waiting. If a rewarded ad is still caching, it shows the
             /// preloader and calls again once caching completes; overrides do the actual showing.
+            /// A second waiting call subscribes nothing twice.
             /// </summary>
             public virtual void showRewarded(bool pauseUntilReadyThenShow = false) {
                 if (pauseUntilReadyThenShow && GetCacheStatus(Type.REWARDED) == CacheStatus.CACHING) {
+                    waitingType = Type.REWARDED;
                     ShowCacheOverlay();
+                    onCachingCompleted -= ShowAfterPreloadingIsComplete;
                     onCachingCompleted += ShowAfterPreloadingIsComplete;
                 }
             }
 
             public virtual void showInterstitial(bool pauseUntilReadyThenShow = false) {
                 if (pauseUntilReadyThenShow && GetCacheStatus(Type.INTERSTITIAL) == CacheStatus.CACHING) {
+                    waitingType = Type.INTERSTITIAL;
                     ShowCacheOverlay();
+                    onCachingCompleted -= ShowAfterPreloadingIsComplete;
                     onCachingCompleted += ShowAfterPreloadingIsComplete;
                 }
             }
@@ -198,6 +205,8 @@ namespace ElsaRex {
             protected void ShowCacheOverlay() {
                 // Hiding is hooked to both completion and failure, so the preloader closes either
                 // way.
+                onCachingCompleted -= HideCacheOverlay;
+                onCachingFailed -= HideCacheOverlay;
                 onCachingCompleted += HideCacheOverlay;
                 onCachingFailed += HideCacheOverlay;
 
@@ -207,6 +216,9 @@ namespace ElsaRex {
             }
 
             protected void HideCacheOverlay(Type adType, Response response) {
+                if (adType != waitingType) {
+                    return;
+                }
                 onCachingCompleted -= HideCacheOverlay;
                 onCachingFailed -= HideCacheOverlay;
                 // Also drops the deferred show so a failed cache never shows an ad later. A
@@ -221,9 +233,12 @@ namespace ElsaRex {
 
             /// <summary>
             /// Unsubscribes itself first so the ad is shown once. The repeat call uses the default
-            /// false, so it never waits again.
+            /// false, so it never waits again. Another type's caching is not the one waited for.
             /// </summary>
             private void ShowAfterPreloadingIsComplete(Type adType, Response response) {
+                if (adType != waitingType) {
+                    return;
+                }
                 onCachingCompleted -= ShowAfterPreloadingIsComplete;
                 switch (adType) {
                     case Type.INTERSTITIAL:

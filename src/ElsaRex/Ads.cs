@@ -21,6 +21,11 @@ namespace ElsaRex {
                 _system.onShowPreloader += ShowPreloader;
             }
 
+            public void OnDestroy() {
+                _system.onShowPreloader -= ShowPreloader;
+                _system.onHidePreloader -= HidePreloader;
+            }
+
             /// <summary>
             /// Gets the main ad system instance. This is access point for showing interstitials or rewarded
             /// video ads.

@@ -1,4 +1,4 @@
-// Stands in for Unity's engine API: Object, GameObject, Component, Behaviour, MonoBehaviour, coroutines, Transform, Camera, Canvas, ScriptableObject.
+// Stands in for Unity's engine API: Object, GameObject, Component, Behaviour, MonoBehaviour, coroutines, Transform, Camera, Canvas, ScriptableObject, MissingReferenceException.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -205,16 +205,21 @@ namespace UnityEngine {
 		}
 	}
 
+	internal class MissingReferenceException : Exception {
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public class Component : Object {
 		internal GameObject go;
 
-		public GameObject gameObject => go;
-		public Transform transform => go.transform;
+		/// A destroyed component's object can't be reached, as in Unity.
+		public GameObject gameObject => destroyed ? throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.") : go;
+		public Transform transform => gameObject.transform;
 
-		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 	}
 
 	public class Behaviour : Component {
