@@ -45,7 +45,7 @@ public class ObjectivesHUD : MonoBehaviour {
 			if ( IlliObjectives.script.wasObjectiveCompletedOnForehand(item) ) {
 				continue;
 			}
-			InGameObjective inGameObjective = Instantiate(objectivePrefab) as InGameObjective;
+			InGameObjective inGameObjective = Instantiate(objectivePrefab);
 			// An unknown id logs an error and gives a null sprite.
 			Sprite smallImage = ObjectiveVisuals.script.getFromId(item.getId()).smallImage;
 			inGameObjective.image.sprite = smallImage;

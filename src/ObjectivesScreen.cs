@@ -84,7 +84,7 @@ public class ObjectivesScreen : MonoBehaviour {
 	}
 
 	private ObjectiveVisualLarge CreateObjective (Objective objective) {
-		ObjectiveVisualLarge objectiveVisual = Instantiate(objectiveContainerPrefab) as ObjectiveVisualLarge;
+		ObjectiveVisualLarge objectiveVisual = Instantiate(objectiveContainerPrefab);
 		// Numbering starts at 1 and picks the sound "objective-complete-N".
 		objectiveVisual.animationNumber = GetAnimationNumber();
 		ObjectiveDTO objectiveDto = _collectionObjectives.getItemById(Application.loadedLevelName, objective.getId());

@@ -32,7 +32,7 @@ public class OverlayAlert : OverlayBox {
 	public UnityEngine.UI.Button AddButton (string buttonTitle) {
 		// The container may start hidden. It is shown when a button is added.
 		_buttonContainer.gameObject.SetActive(true);
-		UnityEngine.UI.Button button = Instantiate(_defaultTextButtonPrefab) as UnityEngine.UI.Button;
+		UnityEngine.UI.Button button = Instantiate(_defaultTextButtonPrefab);
 		button.transform.SetParent(_buttonContainer, false);
 		button.GetComponentInChildren<UnityEngine.UI.Text>().text = buttonTitle;
 		buttons.Add(button);
@@ -56,7 +56,7 @@ public class OverlayAlert : OverlayBox {
 			return;
 		}
 		// Editor-time refresh of the list from the container's child buttons.
-		buttons = _buttonContainer.GetComponentsInChildren<UnityEngine.UI.Button>().ToList();
+		buttons = buttonsFound.ToList();
 		base.OnValidate();
 	}
 

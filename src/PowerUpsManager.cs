@@ -113,7 +113,7 @@ public class PowerUpsManager : MonoBehaviour
     }
 
     public bool isPowerUpActive(PowerUp target) {
-        return _activePowerUps.IndexOf(target) != -1 ? true : false;
+        return _activePowerUps.IndexOf(target) != -1;
     }
 
 }
