@@ -4,7 +4,7 @@ public class Mon : MonoBehaviour {
 
 	public Color startColor;
 	public float life = 100f;
-	public string asdasdsa = "placeholder";
+	public string text = "placeholder";
 
 	private void Awake () {
 		// Awake overwrites the serialized life, so it starts at 200 at runtime.
@@ -12,7 +12,7 @@ public class Mon : MonoBehaviour {
 	}
 
 	public void SetText (string text) {
-		asdasdsa = text;
+		this.text = text;
 	}
 
 	private void Update () {

@@ -47,15 +47,15 @@ public class ObjectiveCollection : ScriptableObject {
 		_idToItem = new Dictionary<string, ObjectiveDTO>();
 		int length = list.Count;
 		ObjectiveDTO item;
-		string scene_id_id;
+		string lookupString;
 		for ( int i = 0; i < length; i++ ) {
 			item = list[i];
-			scene_id_id = item.sceneName + "_" + item.id;
+			lookupString = item.sceneName + "_" + item.id;
 			// For duplicate keys, the first entry wins.
-			if ( _idToItem.ContainsKey(scene_id_id) ) {
+			if ( _idToItem.ContainsKey(lookupString) ) {
 				continue;
 			}
-			_idToItem.Add(scene_id_id, item);
+			_idToItem.Add(lookupString, item);
 		}
 	}
 }

@@ -13,7 +13,7 @@ public class ObjectivesHUD : MonoBehaviour {
 		// Requires a direct child named "ObjectivesPanel".
 		_objectivesPanel = GetComponent<RectTransform>().Find("ObjectivesPanel").GetComponent<RectTransform>();
 		_currentObjectiveVisuals = new List<InGameObjective>();
-		if ( ScreenRecordMode.IsOne() ) {
+		if ( ScreenRecordMode.IsOn() ) {
 			gameObject.SetActive(false);
 		}
 	}

@@ -5,7 +5,7 @@ public class OverlayChangeLightningsForAd : OverlayAlert {
 
 	[SerializeField] private UnityEngine.UI.Button _adButton;
 
-	private bool _addClicked;
+	private bool _adClicked;
 
 	public override void Awake () {
 		base.Awake();	
@@ -24,11 +24,11 @@ public class OverlayChangeLightningsForAd : OverlayAlert {
 
 	private void onAdClick () {
 		// Guards against double taps subscribing the handlers twice.
-		if ( _addClicked ) {
+		if ( _adClicked ) {
 			return;
 		}
 		Ads.GetSystem().cacheRewarded();
-		_addClicked = true;
+		_adClicked = true;
 		// Handlers are attached only on click and detached in OnDestroy.
 		Ads.GetSystem().onCompleted += onAdComplete;
 		Ads.GetSystem().onSkipped += onAdFailed;

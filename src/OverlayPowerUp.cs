@@ -16,13 +16,13 @@ public class OverlayPowerUp : OverlayBox {
 	/// returns false; try 5 returns true, and the player then restarts its count of tries.
 	/// </summary>
 	public static bool ShouldShow(){
-		int _tries = CharacterBehaviour.GetTries();
-		Debug.Log("tries : "+ _tries);
+		int tries = CharacterBehaviour.GetTries();
+		Debug.Log("tries : "+ tries);
 		Debug.Log("_interval : "+ _interval);
-		if(_tries == (_interval -1)){
+		if(tries == (_interval -1)){
 			Ads.GetSystem().cacheRewarded();
 		}
-		if(_tries <= (_interval -1)){
+		if(tries <= (_interval -1)){
 			return false;
 		}else{
 			return true;

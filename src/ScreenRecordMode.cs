@@ -7,7 +7,7 @@ public class ScreenRecordMode : MonoBehaviour {
 	/// <summary>
 	/// Callers hide the HUD when this returns true.
 	/// </summary>
-	public static bool IsOne () {
+	public static bool IsOn () {
 		return _isOn;
 	}
 

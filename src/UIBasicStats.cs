@@ -56,7 +56,7 @@ public class UIBasicStats : UIComponent {
 
     ScreenManager.script.onScreenChange += setState;
 
-    if (ScreenRecordMode.IsOne()) {
+    if (ScreenRecordMode.IsOn()) {
       gameObject.SetActive(false);
     }
 
