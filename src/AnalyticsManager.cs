@@ -1,4 +1,3 @@
-using System.Text;
 using UnityEngine;
 
 /// <summary>
@@ -15,16 +14,5 @@ public class AnalyticsManager : MonoBehaviour {
 
 	public void trackEvent (string name) {
 		Debug.Log("Analytics " + name);
-	}
-
-	/// <summary>
-	/// Lower case; every character but letters, digits, ':' and '_' becomes '_'.
-	/// </summary>
-	public static string makeEventNameSafe (string name) {
-		StringBuilder safe = new StringBuilder();
-		foreach ( char c in name.ToLowerInvariant() ) {
-			safe.Append(char.IsLetterOrDigit(c) || c == ':' || c == '_' ? c : '_');
-		}
-		return safe.ToString();
 	}
 }

@@ -45,8 +45,6 @@ public class ObjectiveVisualLarge : MonoBehaviour {
 	}
 
 	public void GiveReward () {
-		string objectiveNameForAnalytics = AnalyticsManager.makeEventNameSafe(Application.loadedLevelName+"_" + objective.getId());
-		Vector3 position = transform.position;
 	}
 
 	private void SetState () {

@@ -77,8 +77,6 @@ public class PowerUpsManager : MonoBehaviour
         type.activeTime = 0;
         type.started();
 
-        string powerup = AnalyticsManager.makeEventNameSafe(type.name);
-
         _activePowerUps.Add(type);
         if (onPowerUpActivated != null) {
             onPowerUpActivated(type);
