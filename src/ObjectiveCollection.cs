@@ -30,17 +30,15 @@ public class ObjectiveCollection : ScriptableObject {
 	public ObjectiveCollection getCollectionBySceneName (string sceneName) {
 		// Returns a new instance that holds the same DTO objects, not copies.
 		ObjectiveCollection collection = ScriptableObject.CreateInstance("ObjectiveCollection") as ObjectiveCollection;
-		{
-			int length = list.Count;
-			ObjectiveDTO item;
-			for ( int i = 0; i < length; i++ ) {
+		int length = list.Count;
+		ObjectiveDTO item;
+		for ( int i = 0; i < length; i++ ) {
 			item = list[i];
 			if ( item.sceneName == sceneName ) {
 				collection.addDTO(item);
 			}
 		}
 		return collection;
-		}
 	}
 
 	private void createIdToItem () {

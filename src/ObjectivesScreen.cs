@@ -110,7 +110,7 @@ public class ObjectivesScreen : MonoBehaviour {
 		largeIndicator.GetComponent<Animation>().playAutomatically = false;
 		largeIndicator.gameObject.SetActive(true);
 		largeIndicator.transform.localRotation = Quaternion.identity;
-		largeIndicator.transform.position = new Vector3(0,0,0); 
+		largeIndicator.transform.position = Vector3.zero;
 		largeIndicator.transform.localScale = Vector3.one;
 		ObjectiveLargeIndicator indicatorInstance = Instantiate(largeIndicator);
 		indicatorInstance.transform.SetParent(objectiveVisual.transform, false);

@@ -50,10 +50,7 @@ public class OverlayRateOurApp : OverlayAlert {
   }
 
   private string getRateLink() {
-    string link = string.Empty;
-
-      link = "https://play.google.com/store/apps/details?id=com.elsarex.illi";
-
+    string link = "https://play.google.com/store/apps/details?id=com.elsarex.illi";
     return link;
   }
 
