@@ -35,9 +35,7 @@ public class OverlayPowerUp : OverlayBox {
     /// </summary>
     public override void OnDestroy()
     {
-        Ads.GetSystem().onCompleted -= onAdComplete;
-        Ads.GetSystem().onSkipped -= onAdFailed;
-        Ads.GetSystem().onFailed -= onAdFailed;
+        removeAdListeners();
 
         base.OnDestroy();
     }
@@ -46,9 +44,7 @@ public class OverlayPowerUp : OverlayBox {
     {
         // Skipped and failed both close without a reward; only a completed ad grants the power-up.
         // A second tap subscribes nothing twice, as OnDestroy removes one of each.
-        Ads.GetSystem().onCompleted -= onAdComplete;
-        Ads.GetSystem().onSkipped -= onAdFailed;
-        Ads.GetSystem().onFailed -= onAdFailed;
+        removeAdListeners();
         Ads.GetSystem().onCompleted += onAdComplete;
         Ads.GetSystem().onSkipped += onAdFailed;
         Ads.GetSystem().onFailed += onAdFailed;
@@ -71,5 +67,12 @@ public class OverlayPowerUp : OverlayBox {
     private void onAdFailed(AdSystem.Type adType, AdSystem.Response result)
     {
         DontUse();
+    }
+
+    private void removeAdListeners()
+    {
+        Ads.GetSystem().onCompleted -= onAdComplete;
+        Ads.GetSystem().onSkipped -= onAdFailed;
+        Ads.GetSystem().onFailed -= onAdFailed;
     }
 }
